@@ -39,6 +39,9 @@ namespace Mods.EndlessHints.Example
                         await mod.OnContextChanged(controllers);
                         break;
                     case "level":
+                        // The previous level's hints and listeners end before the next level starts.
+                        controllers.GameControllers.HintsController.Clear();
+                        controllers.EventManager.ClearListeners();
                         controllers.LevelController.StartSettings.ContractRepeatTime = TimeSpan.FromSeconds(double.Parse(argument));
                         controllers.EventManager.RaiseBeforeLevelStarted(new Game.Level.Level());
                         controllers.GameControllers.HintsController.Initialize();

@@ -18,8 +18,9 @@ namespace Mods.EndlessHints
         public override async Task OnContextChanged(IControllers dependencies)
         {
             UnityEngine.Debug.Log("Context changed: " + dependencies.CurrentMode);
-            // Only endless mode keeps the dependencies and subscribes. Each endless context change
-            // adds another subscription to BeforeLevelStarted.
+            // Only endless mode keeps the dependencies and subscribes. The earlier subscription is
+            // dropped first, so that hints are registered once, and not at all outside endless mode.
+            Ctx.Deps.EventManager.BeforeLevelStarted -= LevelStarted;
             if (dependencies.CurrentMode == GameMode.Endless)
             {
                 // Assign the dependencies to a field.

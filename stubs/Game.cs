@@ -131,6 +131,14 @@ namespace Game.Context
             BeforeLevelStarted?.Invoke(level);
         }
 
+        /// <summary>
+        /// Called by the game when a level ends: the level's listeners end with it.
+        /// </summary>
+        public void ClearListeners()
+        {
+            handlers.Clear();
+        }
+
         public void Subscribe(string eventName, Action<object[]> handler)
         {
             if (!handlers.TryGetValue(eventName, out List<Action<object[]>> list))
@@ -277,6 +285,15 @@ namespace Game.Hints
             {
                 hint.OnControllerInitialized();
             }
+        }
+
+        /// <summary>
+        /// Called by the game when a level ends: the next level registers its hints afresh.
+        /// </summary>
+        public void Clear()
+        {
+            hints.Clear();
+            openHints.Clear();
         }
 
         public bool CanShowHint()

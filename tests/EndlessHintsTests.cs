@@ -59,6 +59,15 @@ namespace Mods.EndlessHints.Tests
 
             Assert.Equal("Context changed: Campaign", log.ToString().Trim());
             Assert.Empty(Hints.Hints);
+
+            // Once the context leaves endless mode, the next level registers nothing.
+            EndlessHints mod = new EndlessHints();
+            controllers.CurrentMode = GameMode.Endless;
+            mod.OnContextChanged(controllers).Wait();
+            controllers.CurrentMode = GameMode.Campaign;
+            mod.OnContextChanged(controllers).Wait();
+            controllers.EventManager.RaiseBeforeLevelStarted(new Game.Level.Level());
+            Assert.Empty(Hints.Hints);
         }
 
         [Fact]
